@@ -64,8 +64,8 @@ namespace FixedWidthRecords
                sb.Append( string.Empty.PadLeft( 2 ) );
                sb.Append( DateValue );
                sb.Append( Status );
-               sb.Append( LKUPeINumN6gWl9WHR.sd5TjZCjPVnDHULobc.W0MWnt0WST(26854) );
-               sb.Append( LKUPeINumN6gWl9WHR.sd5TjZCjPVnDHULobc.W0MWnt0WST(26898) );
+               sb.Append( Resources.StringTable.GetString(26854) );
+               sb.Append( Resources.StringTable.GetString(26898) );
                sb.Append( string.Empty.PadLeft( 103 ) );
             return sb.ToString();
 				}
@@ -80,11 +80,11 @@ namespace FixedWidthRecords
 			string updated = string.Empty;
 			try
 			{
-				if( field == LKUPeINumN6gWl9WHR.sd5TjZCjPVnDHULobc.W0MWnt0WST(26910) )
+				if( field == Resources.StringTable.GetString(26910) )
 				{
 					updated = RawRecord.Remove( SpareStart + 22, 9 ).Insert( SpareStart + 22, value );
 				}
-				else if( field == LKUPeINumN6gWl9WHR.sd5TjZCjPVnDHULobc.W0MWnt0WST(26934) )
+				else if( field == Resources.StringTable.GetString(26934) )
 				{
 					updated = RawRecord.Remove( StatusStart, 1 ).Insert( StatusStart, value );
 				}

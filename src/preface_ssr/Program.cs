@@ -27,7 +27,7 @@ namespace preface_ssr
 
                               Application.EnableVisualStyles();
                               Application.SetCompatibleTextRenderingDefault(false);
-                              Application.Run(new frmPreface());
+                              Application.Run(new ClassPp());
                               // Runs only after the main form closes, and on the thread that took
                               // ownership, as ReleaseMutex requires.
                               oMutex.ReleaseMutex();

@@ -15,7 +15,6 @@ using PREFACE;
 using Quatevia.Outils.ZipLib;
 using commun;
 using Quatevia.ePMSI;
-using Quatevia.ePMSI.ePmsiInfo;
 
 namespace sauvegarde
 {

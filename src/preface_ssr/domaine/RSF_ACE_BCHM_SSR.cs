@@ -16,9 +16,9 @@ namespace preface_ssr.domaine
                 skssr = new RSF_ACE_BCHM_SSR {
                     sNumEntree = sRSF_ACE.Substring(RSF_ACE_autres_SSR.POS_NUM_ENTREE, 9),
                     sRSF_ACE_Curr = sRSF_ACE,
-                    sFmt = sRSF_ACE.Substring(0, 1)
+                    Format = sRSF_ACE.Substring(0, 1)
                 };
-                string sFmt = skssr.sFmt;
+                string sFmt = skssr.Format;
                 if (sFmt != null)
                 {
                     switch (sFmt)

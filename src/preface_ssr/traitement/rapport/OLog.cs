@@ -5,7 +5,7 @@
  * it. GenereLog must run before sLogTraitHTML is read, because the transform reads the file that
  * GenereLog writes.
  */
-using preface_ssr.configuration;
+using configuration;
 using System;
 using System.Collections.Generic;
 using System.IO;
