@@ -360,7 +360,7 @@ namespace configuration
                 if (!Directory.Exists(DirTmpTab))
                 {
                     Directory.CreateDirectory(DirTmpTab) ;
-                    foreach (string unPath in  Directory.GetFiles (DirTab,"*.xml"))
+                    foreach (string unPath in  Directory.GetFiles (DirTab))
                     {
                         FileInfo unFic = new FileInfo(unPath);
                         File.Copy(unFic.FullName, DirTmpTab + "\\" + unFic.Name, true);

@@ -334,7 +334,7 @@ namespace preface_ssr
         private void mniLogFact_Click(object sender, System.EventArgs e)
         {
 
-            string[] txtFicLogFact = System.IO.Directory.GetFiles(OConfCurr.sDirLog, "LogFact*.txt");
+            string[] txtFicLogFact = System.IO.Directory.GetFiles(OConfCurr.sDirLog, "ERRORS_*.ERR");
 
             if (sLogFact == string.Empty && txtFicLogFact.Length != 0 && txtFicLogFact[0].ToString() != string.Empty)
             {
@@ -366,7 +366,7 @@ namespace preface_ssr
         // Ouvrir fichier de correspondances
         private void mniFicCorresp_Click(object sender, System.EventArgs e)
         {
-            string[] txtFicCorresp = System.IO.Directory.GetFiles(OConfCurr.sDirLog, "FicCorresp*.xml");
+            string[] txtFicCorresp = System.IO.Directory.GetFiles(OConfCurr.sDirLog, "*.tra");
 
             if (sFicCorresp == string.Empty && txtFicCorresp.Length != 0 && txtFicCorresp[0].ToString() != string.Empty)
             {
@@ -395,7 +395,7 @@ namespace preface_ssr
 
             try
             {
-                string[] txtFicExp = System.IO.Directory.GetFiles(OConfCurr.sDirExp, "*.zip");
+                string[] txtFicExp = System.IO.Directory.GetFiles(OConfCurr.sDirExp, "*.EXP");
 
                 if (sFicExp == string.Empty && txtFicExp.Length != 0 && txtFicExp[0].ToString() != string.Empty)
                 {
@@ -460,7 +460,7 @@ namespace preface_ssr
 
             try
             {
-                string[] txtFicExp = System.IO.Directory.GetFiles(OConfCurr.sDirExp, "*.zip");
+                string[] txtFicExp = System.IO.Directory.GetFiles(OConfCurr.sDirExp, "*.EXP");
 
                 if (sFicExp == string.Empty && txtFicExp.Length != 0 && txtFicExp[0].ToString() != string.Empty)
                 {
@@ -699,7 +699,7 @@ namespace preface_ssr
         // Procedure gérant l'ouverture des fichiers de logs
         private void rapportSynthèseToolStripMenuItem_Click(object sender, System.EventArgs e) {
 
-            string[] txtFicLogPre = System.IO.Directory.GetFiles(OConfCurr.sDirLog, "*Synt_Pre*.csv");
+            string[] txtFicLogPre = System.IO.Directory.GetFiles(OConfCurr.sDirLog, "*.log");
 
             if (sLogPreTt == string.Empty && txtFicLogPre.Length != 0 && txtFicLogPre[0].ToString() != string.Empty)
             {
@@ -731,7 +731,7 @@ namespace preface_ssr
         // Procedure gérant l'ouverture des fichiers de logs
         private void lignesEnErreurToolStripMenuItem_Click(object sender, System.EventArgs e) {
 
-            string[] txtFicLogPreErr = System.IO.Directory.GetFiles(OConfCurr.sDirLog, "*Synt_PreErr*.csv");
+            string[] txtFicLogPreErr = System.IO.Directory.GetFiles(OConfCurr.sDirLog, "*.err");
 
             if (sLogPreTtErr == string.Empty && txtFicLogPreErr.Length != 0 && txtFicLogPreErr[0].ToString() != string.Empty)
             {

@@ -226,7 +226,7 @@ namespace sauvegarde
                 {
                     // The last segment of the path is the bare file name, used both for filtering
                     // and as the copy's name.
-                    string[] sFile__ = Fics[i].ToString().Split('\\');
+                    string[] sFile__ = Fics[i].ToString().Split('\\', '/');
                     string sFile = sFile__[sFile__.Length - 1];
                     // Recherche de fichiers spécifiques à exclure
                     // si fichiers de paramétrages sont récupérés 
@@ -265,7 +265,7 @@ namespace sauvegarde
                 // suppression fichiers DATIM de travail
                 DirectoryInfo Wks = new DirectoryInfo(sDirTrait);
                 // This cleanup runs whether the signature succeeded or failed.
-                foreach (FileInfo f in Wks.GetFiles("SIG*.*"))
+                foreach (FileInfo f in Wks.GetFiles())
                 {
                     f.Delete();
                 }

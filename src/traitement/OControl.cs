@@ -104,7 +104,7 @@ namespace traitement
 
             set
             {
-                FicLog = "_" + value;
+                FicLog = "\\ERRORS_" + value;
             }
         }
 

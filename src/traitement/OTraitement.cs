@@ -276,7 +276,7 @@ namespace traitement
 
 
 
-				return ini.IniReadValue("FACT", "PERIODE");
+				return ini.IniReadValue("PARAM", "libtrim");
 
 			}
 
@@ -360,7 +360,7 @@ namespace traitement
 
 				string sDirWks = OConf.sDirWks;
 
-				string sDirApp = OConf.sDirApp;
+				string sDirApp = OConf.sDirApp + "\\";
 
 				OCtr.Initialise();
 
@@ -376,7 +376,7 @@ namespace traitement
 
 				OTtFic.sFicUtil = sFicEnt;
 
-				OTtFic.ControlPrel(sDirApp);
+				OTtFic.ControlPrel(sDirWks);
 
 
 
@@ -422,7 +422,7 @@ namespace traitement
 
 				OAno.sFicDelai = OConf.sDirWks + OTtFic.sFicDelai;
 
-				OAno.CreaAno(OConf.sDirSauvOut);
+				OAno.CreaAno(OConf.sDirSauvOut + "\\");
 
 			}
 
@@ -458,7 +458,7 @@ namespace traitement
 
 				{
 
-					sParam = sFiness + "-" + sAnnee + "-" + sPeriode;
+					sParam = sFiness + "." + sAnnee + "." + sPeriode;
 
 				}
 
@@ -476,7 +476,7 @@ namespace traitement
 
 				this.Traitement();
 
-				OCtr.GestionFicFact(OConf.sDirApp, sParam);
+				OCtr.GestionFicFact(OConf.sDirApp + "\\", sParam);
 
 				Sauvegarde();
 
@@ -543,6 +543,15 @@ namespace traitement
 			if (EtatTraitement == true)
 
 			{
+
+				//Transfert des logs et du fichier de correspondances
+
+				File.Copy(OConf.sDirApp + OCtr.sFicFactLog, sDirLog + OCtr.sFicFactLog, true);
+
+				foreach (string sFic in new string[] { OTtFic.sFicLog, OTtFic.sFicErr, OTtFic.sFicCorr })
+
+					File.Copy(OConf.sDirWks + sFic, sDirLog + sFic, true);
+
 
 				//Application de l'entêtes des logs
 
@@ -616,7 +625,7 @@ namespace traitement
 
 		{
 
-			OCtr.GestionDelFic(OConf.sDirApp);
+			OCtr.GestionDelFic(OConf.sDirApp + "\\");
 
 		}
 
@@ -774,7 +783,7 @@ namespace traitement
 
 		{
 
-			string[] lstExport = { "ttbprefacessr*", "tss10*" };
+			string[] lstExport = { "PRI*.TXT", "PRI*.AN" };
 
 
 

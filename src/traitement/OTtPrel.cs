@@ -32,30 +32,30 @@ namespace traitement {
 
         public string sFicLog
         {
-            set { FicLog = ".\\MCO_PMSI\\" + value + ".log"; }
+            set { FicLog = "\\" + value + ".log"; }
             get { return FicLog; }
         }
         public string sFicErr
         {
-            set { FicErr = ".\\MCO_PMSI\\" + value + ".err"; }
+            set { FicErr = "\\" + value + ".err"; }
             get { return FicErr; }
         }
         public string sFicGen
         {
-            set { FicGen = ".\\MCO_PMSI\\" + value + ".txt"; }
+            set { FicGen = "\\" + value + ".txt"; }
             get { return FicGen; }
         }
 
         //11/03/2013
         public string sFicDelai
         {
-            set { FicDelai = ".\\MCO_PMSI\\" + value + ".delai"; }
+            set { FicDelai = "\\" + value + ".delai"; }
             get { return FicDelai; }
         }
 
         public string sFicUtil { set { FicUtil = value; } get { return FicUtil; } }
 
-        public string sFicCorr { set { _sFicCorr = ".\\MCO_PMSI\\" + value + ".tra"; } get { return _sFicCorr; } }
+        public string sFicCorr { set { _sFicCorr = "\\" + value + ".tra"; } get { return _sFicCorr; } }
 
         public void MajParam(string sParametres)
         {
@@ -94,8 +94,8 @@ namespace traitement {
 
                 //Lecture du fichier                
                 using (StreamReader SR = new StreamReader(sFicUtil, Encoding.Default))
-                using (StreamWriter SW = new StreamWriter(sDir + "MCO_PMSI\\" + sFicGen, false, Encoding.Default))
-                using (StreamWriter SWJours = new StreamWriter(sDir + "MCO_PMSI\\" + sFicDelai, false, Encoding.Default))
+                using (StreamWriter SW = new StreamWriter(sDir + sFicGen, false, Encoding.Default))
+                using (StreamWriter SWJours = new StreamWriter(sDir + sFicDelai, false, Encoding.Default))
                 {
 #region ***
                     
@@ -155,7 +155,7 @@ namespace traitement {
                                                     //constitution fichier de correspondance Numéro ligne entree
                                                     LstCorrNum.Add(new TRA(R1.sNumEntree, iNumLigTra.ToString().PadLeft(9,'0')));
                                                     //Numero enregistrement dans la ligne
-                                                    R1.Replace("019,009", iNumLigTra.ToString().PadLeft(9, '0'));
+                                                    R1.Replace(RSF_ACE.NUM_EMTREE, iNumLigTra.ToString().PadLeft(9, '0'));
                                                     //Recod sex
                                                     RecodSex(R1);
 
@@ -194,10 +194,10 @@ namespace traitement {
                                                             if (R1 != null)
                                                             {
                                                                 //Numero enregistrement dans la ligne
-                                                                R1.Replace("019,009", iNumLigTra.ToString().PadLeft(9, '0'));
+                                                                R1.Replace(RSF_ACE.NUM_EMTREE, iNumLigTra.ToString().PadLeft(9, '0'));
 
                                                                 sLigneCurr = sLigneSQL.Substring(R1.iPosDat1, 8);
-                                                                if (R1.Format == "H006")
+                                                                if (R1.Format == "8")
                                                                 {
                                                                     Date2_05 = sLigneSQL.Substring(R1.iPosDat2, 8);
                                                                     Date3_09 = sLigneSQL.Substring(R1.iPosDat3, 8);
@@ -208,8 +208,8 @@ namespace traitement {
                                                                 SW.WriteLine(R1.ToString());
 
                                                                 //12/03/2013 Calcul du nb de jours
-                                                                if (R1.Format == "H006")
-                                                                    SWJours.WriteLine("{0},{1},{2},{3},{4}", 
+                                                                if (R1.Format == "8")
+                                                                    SWJours.WriteLine("{0}{1}{2}{3}{4}", 
                                                                         NbJoursEntre2Dates(sLigne1464, sLigneCurr), 
                                                                         NbJoursEntre2Dates(sLigne1464, Date2_05),
                                                                         NbJoursEntre2Dates(sLigne1464, Date3_09),
@@ -481,7 +481,7 @@ namespace traitement {
 
                 Console.WriteLine("Apres recod " + sSextmp);
 
-                OLigneCurr.Replace("229,001", sSextmp);
+                OLigneCurr.Replace(RSF_ACE.SEXE, sSextmp);
             }
             catch(Exception exc)
             {
@@ -506,7 +506,7 @@ namespace traitement {
 
             try
             {
-                SW = new StreamWriter(sDir + "MCO_PMSI\\" + this.sFicLog, false, Encoding.Default);
+                SW = new StreamWriter(sDir + this.sFicLog, false, Encoding.Default);
 
                 SW.WriteLine("Nombre de lignes dans le fichier à traiter = {0}", NbLig[libNbDictionary.nbLigFic].ToString("# ##0"));
                 SW.WriteLine("Nombre de lignes valides = {0}", (NbLig[libNbDictionary.nbLigFic] - nbTotErr).ToString("# ##0"));
@@ -541,7 +541,7 @@ namespace traitement {
 
             try
             {
-                SW = new StreamWriter(sDir + "MCO_PMSI\\" + this.sFicErr, false, Encoding.Default);
+                SW = new StreamWriter(sDir + this.sFicErr, false, Encoding.Default);
                 foreach (OErrPrel lErr in LstErr)
                 {
                     SW.WriteLine(lErr.ToString());
@@ -571,7 +571,7 @@ namespace traitement {
 
             try
             {
-                SW = new StreamWriter(sDir + "MCO_PMSI\\" + this.sFicCorr, false, Encoding.Default);
+                SW = new StreamWriter(sDir + this.sFicCorr, false, Encoding.Default);
                 foreach (TRA lTra in LstCorr)
                 {
                     SW.WriteLine(lTra.ToString());

@@ -11,7 +11,7 @@ namespace commun.facture
         {
             get
             {
-                return sEngtSsrhab.Substring(8, 1);
+                return sEngtSsrhab.Substring(8, 5);
             }
         }
         public string sFINESS
