@@ -56,6 +56,142 @@ namespace PREFACE_SSR.Tests
             Assert.Contains("Ligne 6 A 000000002", File.ReadAllText(sLogFact, Encoding.Default));
         }
 
+        /// <summary>A fixed-width line of the given length, blank but for the fields given.</summary>
+        private static string Ligne(int iLongueur, params object[] champs)
+        {
+            var sb = new StringBuilder(new string(' ', iLongueur));
+            for (int i = 0; i < champs.Length; i += 2)
+            {
+                int iPos = (int)champs[i];
+                string sVal = (string)champs[i + 1];
+                sb.Remove(iPos, sVal.Length).Insert(iPos, sVal);
+            }
+            return sb.ToString();
+        }
+
+        private string Fichier(string sNom, params string[] lignes)
+        {
+            string sChemin = Path.Combine(DossierTravail, sNom);
+            File.WriteAllLines(sChemin, lignes, Encoding.Default);
+            return sChemin;
+        }
+
+        private static string A(string sSexe, string sEntree, string sNaiss, string sDateEnt, int iLongueur = 265)
+        {
+            return Ligne(iLongueur, 0, "A", 1, "710780115", 10, "710780131", 19, sSexe, 20, "1", 39, sEntree, 75, sNaiss, 84, sDateEnt, 92, sDateEnt);
+        }
+
+        [Fact]
+        public void ControlPrel_type_compte_numerote_recode_et_calcule_age_et_delais()
+        {
+            string sFic = Fichier("prel.txt",
+                A("1", "000000111", "01011980", "15032024"),
+                Ligne(155, 0, "B", 1, "710780115", 37, "000000111", 69, "20032024"),
+                Ligne(156, 0, "8", 1, "710780115", 37, "000000111", 66, "15032024", 84, "16032024", 102, "17032024", 120, "18032024", 138, "19032024"),
+                A("1", "000000222", "01011980", "15032024", 264),
+                Ligne(152, 0, "C", 1, "710780115", 37, "000000222", 69, "20032024"),
+                A("9", "000000333", "20032024", "15032024"),
+                Ligne(80, 0, "Z", 1, "710780115"));
+            var prel = new traitement.OTtPrel { sFicUtil = sFic };
+            prel.MajParam("P");
+            prel.ControlPrel(DossierTravail);
+
+            Assert.True(prel.bTtOk);
+            string[] gen = File.ReadAllLines(DossierTravail + prel.sFicGen, Encoding.Default);
+            Assert.Equal(new string(' ', 59), gen[0]);
+            Assert.Equal(5, gen.Length);
+            // Sequential numbers replace the entry numbers; sex 1 is recoded 2, an unknown sex takes the civility
+            Assert.Equal("000000001", gen[1].Substring(39, 9));
+            Assert.Equal("2", gen[1].Substring(19, 1));
+            Assert.Equal("000000001", gen[2].Substring(37, 9));
+            Assert.Equal("000000001", gen[3].Substring(37, 9));
+            Assert.Equal("000000002", gen[4].Substring(39, 9));
+            Assert.Equal("1", gen[4].Substring(19, 1));
+            Assert.Equal(new[] { "044", "    5", "    0    1    2    3    4", "999" },
+                         File.ReadAllLines(DossierTravail + prel.sFicDelai, Encoding.Default));
+            Assert.Equal(new[] { "NumEntreeORiginal / NumSequentiel", "000000111 / 000000001", "000000333 / 000000002" },
+                         File.ReadAllLines(DossierTravail + prel.sFicCorr, Encoding.Default));
+
+            string sLog = File.ReadAllText(DossierTravail + prel.sFicLog, Encoding.Default);
+            Assert.Contains("à traiter =  7", sLog);
+            Assert.Contains("lignes valides =  4", sLog);
+            Assert.Contains("pour tous codes =  1", sLog);
+            Assert.Contains("lignes erronées =  1", sLog);
+            Assert.Contains("lignes liées=[ 1]", sLog);
+            string[] err = File.ReadAllLines(DossierTravail + prel.sFicErr, Encoding.Default);
+            Assert.Equal(4, err.Length);
+            Assert.StartsWith(" 4\tLigne erronnée\tA", err[1]);
+            Assert.StartsWith(" 5\tLigne 'A' non conforme\tC", err[2]);
+
+            // A file whose every line is in error is not processed
+            prel.sFicUtil = Fichier("erreurs.txt", Ligne(80, 0, "Z"));
+            prel.ControlPrel(DossierTravail);
+            Assert.False(prel.bTtOk);
+        }
+
+        [Fact]
+        public void ControlFiness_signale_les_finess_geographiques_inconnus()
+        {
+            var conf = NouvelleConfig();
+            var ctr = new traitement.OControl();
+            ctr.Initialise();
+            ctr.sFicUtil = Fichier("finess.txt",
+                A("1", "000000001", "01011980", "15032024"),
+                Ligne(265, 0, "A", 1, "710780115", 10, "999999999", 39, "000000002"),
+                Ligne(155, 0, "B", 1, "710780115", 37, "000000002"));
+            ctr.ControlFiness(conf.sDirRef, DossierTravail + "/");
+            Assert.Equal(new[] { "Ligne 2 A 000000002 Finess 999999999" },
+                         File.ReadAllLines(Path.Combine(DossierTravail, "erreur.TXT"), Encoding.Default));
+
+            Assert.Throws<commun.OException>(() => ctr.ControlFiness(DossierTravail, DossierTravail + "/"));
+        }
+
+        [Fact]
+        public void CreaAno_place_age_sexe_code_geo_et_delais_selon_le_type()
+        {
+            string sDebut = "00000001PRIEJ710780115000000001      ";
+            string sEj = sDebut + "   " + "2" + "71000" + new string('d', 83) + "x" + "CG" + new string('f', 19);
+            string sJf = sDebut.Replace("PRIEJ", "PRIJF") + "     " + "JFJFJF";
+            string sEv = sDebut.Replace("PRIEJ", "PRIEV") + "     " + "EVEVEV";
+            string sZd = sDebut.Replace("PRIEJ", "PRIZD") + new string('z', 100);
+            var conf = NouvelleConfig();
+            File.WriteAllLines(conf.sDirWks + "Ano.tmp", new[] { "ANO1" }, Encoding.Default);
+            var ano = new traitement.OAnonymisation
+            {
+                OCnfCurr = conf,
+                sFicUtil = Fichier("fact.txt", "A" + sEj, "B" + sJf, "X" + sDebut.Replace("PRIEJ", "PRIXX"), "C" + sEv, "8" + sZd),
+                sFicDelai = Fichier("delai.txt", "044", "    5", "    6", "    0    1    2    3    4"),
+            };
+            ano.MajParam("P");
+            ano.CreaAno(DossierTravail + "/");
+
+            string[] pri = File.ReadAllLines(Path.Combine(DossierTravail, "PRIP.TXT"), Encoding.Default);
+            Assert.Equal(4, pri.Length);
+            Assert.Equal(sDebut + "044" + "2" + "BBB" + new string('d', 83) + "CG" + new string(' ', 9) + new string('f', 19) + new string(' ', 21), pri[0]);
+            Assert.Equal(sJf.Substring(0, 37) + "    5" + "   " + "JFJFJF", pri[1]);
+            Assert.Equal(sEv.Substring(0, 37) + "    6" + "EVEVEV", pri[2]);
+            foreach (var delai in new[] { Tuple.Create(45, "    0"), Tuple.Create(66, "    1"), Tuple.Create(87, "    2"), Tuple.Create(108, "    3"), Tuple.Create(129, "    4") })
+                Assert.Equal(delai.Item2, pri[3].Substring(delai.Item1, 5));
+            Assert.Equal(sZd.Length, pri[3].Length);
+            Assert.Equal(new[] { "710780115ANO1" }, File.ReadAllLines(Path.Combine(DossierTravail, "PRIP.AN"), Encoding.Default));
+        }
+
+        [Fact]
+        public void Exportation_nomme_l_archive_et_son_entete_selon_les_parametres()
+        {
+            var conf = NouvelleConfig();
+            var exp = new exportation.OExportation { OConfCurr = conf, sSgnAppli = "APP", sSgnDATIM = "DATIM" };
+            exp.MajParam("710780115.2024.3");
+            exp.MajParam(string.Empty);
+            Assert.Equal(conf.sDirExp + @"\710780115.2024.3.EXP", exp.sNomExp);
+
+            exp.AjoutExport(Fichier("donnees.txt", "x"));
+            exp.GenereExport();
+            Assert.True(File.Exists(exp.sNomExp));
+            Assert.Equal(new[] { "710780115", "2024", "3", "DATIM", "APP" },
+                         new[] { exp.Finess, exp.Annee, exp.Periode, exp.ArchiveID, exp.SignatureApplicationGeneratrice });
+        }
+
         private static string[] Lire(ZipArchiveEntry entree)
         {
             using (var sr = new StreamReader(entree.Open(), Encoding.Default))
