@@ -97,25 +97,22 @@ namespace Quatevia.ePMSI
 
     public class Basket
     {
-        public string Name { get; private set; }
-        public List<string> Files { get; private set; }
+        private readonly List<string> fichiers = new List<string>();
 
         public Basket(string sName)
         {
-            Name = sName;
-            Files = new List<string>();
         }
 
         public void AddFile(string sFichier)
         {
-            Files.Add(sFichier);
+            fichiers.Add(sFichier);
         }
 
         /// <summary>Copies the basket's files into the folder.</summary>
         public void Export(string sDossier)
         {
             Directory.CreateDirectory(sDossier);
-            foreach (string sFic in Files)
+            foreach (string sFic in fichiers)
                 File.Copy(sFic, Path.Combine(sDossier, Path.GetFileName(sFic)), true);
         }
 
