@@ -39,6 +39,9 @@ namespace PREFACE_SSR.Tests
                 Assert.Equal(8, pri.Length);
                 Assert.StartsWith("00000001PRIEJ710780115000000001", pri[0]);
                 Assert.Equal("067", pri[0].Substring(37, 3));
+                string sZd = pri.First(l => l.Substring(8, 5) == "PRIZD");
+                Assert.Equal(new[] { "CSARR", "    0", "04032024", "    4", "08032024" },
+                             new[] { sZd.Substring(37, 5), sZd.Substring(45, 5), sZd.Substring(50, 8), sZd.Substring(129, 5), sZd.Substring(134, 8) });
                 string[] an = Lire(donnees.GetEntry("PRI710780115.2024.3.AN"));
                 Assert.Equal(2, an.Length);
                 Assert.DoesNotContain("1560371123456", an[0]);

@@ -95,13 +95,19 @@ int leclc(const char *drep, const char *ficfacture, const char *ficfacttemp, con
                 extraire(champ, ligne, 39, 9);
                 fprintf(ferr, "Ligne %ld A %s Date de sortie antérieure à la date d'entrée\n", num_ligne, champ);
             }
+        } else if (ligne[0] == '8') {
+            extraire(champ, ligne, 50, 8);                  /* act code */
+            strcat(r, champ);
+            memset(r + 45, ' ', 105);                       /* blanks, delays included: 150 in all */
+            r[150] = '\0';
+            for (i = 0; i < 5; i++) {                       /* the dates, each after its delay */
+                extraire(champ, ligne, 66 + 18 * i, 8);
+                memcpy(r + delais_zd[i] + 5, champ, 8);
+            }
         } else {
             strcat(r, "     ");                             /* delay */
             extraire(champ, ligne, 46, (int)strlen(ligne) > 143 ? (int)strlen(ligne) - 46 : 97);
             strcat(r, champ);
-            if (ligne[0] == '8')
-                for (i = 0; i < 5; i++)
-                    memset(r + delais_zd[i], ' ', 5);
         }
         fprintf(fs, "%c%s\n", ligne[0], r);
     }
