@@ -3,7 +3,7 @@
  * Magic reads a VIDHOSP record (RSF_ACE_A_SSR.RenvoiVidHosp) and gives back the record that
  * OAnonymisation.AnoIntRecord reads: return codes, then irreversible pseudonyms (a keyed one-way
  * hash, HMAC-SHA-256 cut to 17 upper-case characters) of the patient's and the beneficiary's
- * numbers, keys, birth date and sex.
+ * numbers, keys, birth date and sex (as OTtPrel.RecodSex leaves it: 2 for 1, X for 2).
  */
 using System;
 using System.Globalization;
@@ -22,18 +22,18 @@ namespace Quatevia.Magiclib
         public void Init()
         {
             AnoHosp = string.Empty;
-            VidHosp = (VidHosp ?? string.Empty).PadRight(329);
+            VidHosp = (VidHosp ?? string.Empty).PadRight(330);
         }
 
         public void Process()
         {
             string sNum = VidHosp.Substring(0, 13), sCle = VidHosp.Substring(13, 2);
             string sDatNais = VidHosp.Substring(19, 8), sSexe = VidHosp.Substring(27, 1);
-            string sNumInd = VidHosp.Substring(37, 13), sCleInd = VidHosp.Substring(50, 2);
+            string sNumInd = VidHosp.Substring(38, 13), sCleInd = VidHosp.Substring(51, 2);
 
             char cNum = CodeRetour(sNum + sCle, IsNumero(sNum) && IsChiffres(sCle));
             char cDat = CodeRetour(sDatNais, DateTime.TryParseExact(sDatNais, "ddMMyyyy", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime d));
-            char cSexe = CodeRetour(sSexe, sSexe == "1" || sSexe == "2");
+            char cSexe = CodeRetour(sSexe, sSexe == "1" || sSexe == "2" || sSexe == "X");
             char cEnr = (cNum == '0' && cDat == '0' && cSexe == '0') ? '0' : '1';
 
             StringBuilder sb = new StringBuilder(new string(' ', 399));
@@ -41,8 +41,8 @@ namespace Quatevia.Magiclib
             Place(sb, 23, Pseudonyme(sNum + sCle + sDatNais + sSexe));
             Place(sb, 60, Pseudonyme(sNumInd + sCleInd + sDatNais + sSexe));
             Place(sb, 127, new string('0', 12));
-            Place(sb, 253, VidHosp.Substring(165, 4));
-            Place(sb, 336, VidHosp.Substring(266, 63));
+            Place(sb, 253, VidHosp.Substring(166, 4));
+            Place(sb, 336, VidHosp.Substring(267, 63));
             AnoHosp = sb.ToString();
         }
 

@@ -57,6 +57,22 @@ namespace PREFACE_SSR.Tests
             Assert.Contains("000012345 / 000000001", File.ReadAllLines(sFicCorresp, Encoding.Default));
             Assert.Contains("FINESS = \t\t710780115", File.ReadAllText(sLogFact, Encoding.Default));
             Assert.Contains("Ligne 6 A 000000002", File.ReadAllText(sLogFact, Encoding.Default));
+
+            // Where dates read 18.12.2026 (fr-CH), the backup still takes its ddMMyyyyHHmmss stamp
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("fr-CH");
+                var sauv = new sauvegarde.OSauvegarde { OConfCurr = conf };
+                sauv.MajParam("CH");
+                string sDossier = Directory.CreateDirectory(Path.Combine(DossierTravail, "sauve")).FullName;
+                sauv.CreaSauvegarde(sDossier, sDossier);
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
+            Assert.Contains(Directory.GetFiles(conf.sDirSauv).Select(Path.GetFileName), f => System.Text.RegularExpressions.Regex.IsMatch(f, @"^CH\.\d{14}\.IN\.ZIP$"));
         }
 
         /// <summary>A fixed-width line of the given length, blank but for the fields given.</summary>
@@ -94,6 +110,7 @@ namespace PREFACE_SSR.Tests
                 A("1", "000000222", "01011980", "15032024", 264),
                 Ligne(152, 0, "C", 1, "710780115", 37, "000000222", 69, "20032024"),
                 A("9", "000000333", "20032024", "15032024"),
+                A("2", "000000444", "01011980", "15032024"),
                 Ligne(80, 0, "Z", 1, "710780115"));
             var prel = new traitement.OTtPrel { sFicUtil = sFic };
             prel.MajParam("P");
@@ -102,22 +119,23 @@ namespace PREFACE_SSR.Tests
             Assert.True(prel.bTtOk);
             string[] gen = File.ReadAllLines(DossierTravail + prel.sFicGen, Encoding.Default);
             Assert.Equal(new string(' ', 59), gen[0]);
-            Assert.Equal(5, gen.Length);
-            // Sequential numbers replace the entry numbers; sex 1 is recoded 2, an unknown sex takes the civility
+            Assert.Equal(6, gen.Length);
+            // Sequential numbers replace the entry numbers; sex 1 is recoded 2, sex 2 X, an unknown sex takes the civility
             Assert.Equal("000000001", gen[1].Substring(39, 9));
             Assert.Equal("2", gen[1].Substring(19, 1));
             Assert.Equal("000000001", gen[2].Substring(37, 9));
             Assert.Equal("000000001", gen[3].Substring(37, 9));
             Assert.Equal("000000002", gen[4].Substring(39, 9));
             Assert.Equal("1", gen[4].Substring(19, 1));
-            Assert.Equal(new[] { "044", "    5", "    0    1    2    3    4", "999" },
+            Assert.Equal("X", gen[5].Substring(19, 1));
+            Assert.Equal(new[] { "044", "    5", "    0    1    2    3    4", "999", "044" },
                          File.ReadAllLines(DossierTravail + prel.sFicDelai, Encoding.Default));
-            Assert.Equal(new[] { "NumEntreeORiginal / NumSequentiel", "000000111 / 000000001", "000000333 / 000000002" },
+            Assert.Equal(new[] { "NumEntreeORiginal / NumSequentiel", "000000111 / 000000001", "000000333 / 000000002", "000000444 / 000000003" },
                          File.ReadAllLines(DossierTravail + prel.sFicCorr, Encoding.Default));
 
             string sLog = File.ReadAllText(DossierTravail + prel.sFicLog, Encoding.Default);
-            Assert.Contains("à traiter =  7", sLog);
-            Assert.Contains("lignes valides =  4", sLog);
+            Assert.Contains("à traiter =  8", sLog);
+            Assert.Contains("lignes valides =  5", sLog);
             Assert.Contains("pour tous codes =  1", sLog);
             Assert.Contains("lignes erronées =  1", sLog);
             Assert.Contains("lignes liées=[ 1]", sLog);
@@ -157,26 +175,48 @@ namespace PREFACE_SSR.Tests
             string sJf = sDebut.Replace("PRIEJ", "PRIJF") + "     " + "JFJFJF";
             string sEv = sDebut.Replace("PRIEJ", "PRIEV") + "     " + "EVEVEV";
             string sZd = sDebut.Replace("PRIEJ", "PRIZD") + new string('z', 100);
+            string sEjPolynesie = sEj.Replace("71000", "98713");
             var conf = NouvelleConfig();
             File.WriteAllLines(conf.sDirWks + "Ano.tmp", new[] { "ANO1" }, Encoding.Default);
             var ano = new traitement.OAnonymisation
             {
                 OCnfCurr = conf,
-                sFicUtil = Fichier("fact.txt", "A" + sEj, "B" + sJf, "X" + sDebut.Replace("PRIEJ", "PRIXX"), "C" + sEv, "8" + sZd),
-                sFicDelai = Fichier("delai.txt", "044", "    5", "    6", "    0    1    2    3    4"),
+                sFicUtil = Fichier("fact.txt", "A" + sEj, "A" + sEjPolynesie, "B" + sJf, "X" + sDebut.Replace("PRIEJ", "PRIXX"), "C" + sEv, "8" + sZd),
+                sFicDelai = Fichier("delai.txt", "044", "050", "    5", "    6", "    0    1    2    3    4"),
             };
             ano.MajParam("P");
             ano.CreaAno(DossierTravail + "/");
 
             string[] pri = File.ReadAllLines(Path.Combine(DossierTravail, "PRIP.TXT"), Encoding.Default);
-            Assert.Equal(4, pri.Length);
-            Assert.Equal(sDebut + "044" + "2" + "BBB" + new string('d', 83) + "CG" + new string(' ', 9) + new string('f', 19) + new string(' ', 21), pri[0]);
-            Assert.Equal(sJf.Substring(0, 37) + "    5" + "   " + "JFJFJF", pri[1]);
-            Assert.Equal(sEv.Substring(0, 37) + "    6" + "EVEVEV", pri[2]);
+            Assert.Equal(5, pri.Length);
+            // Tables/Ville71.TXT knows no commune: a department's code, a territory's own code
+            Assert.Equal(sDebut + "044" + "2" + "71999" + new string('d', 83) + "CG" + new string(' ', 9) + new string('f', 19) + new string(' ', 21), pri[0]);
+            Assert.Equal(sDebut + "050" + "2" + "MMM  " + new string('d', 83) + "CG" + new string(' ', 9) + new string('f', 19) + new string(' ', 21), pri[1]);
+            Assert.Equal(sJf.Substring(0, 37) + "    5" + "   " + "JFJFJF", pri[2]);
+            Assert.Equal(sEv.Substring(0, 37) + "    6" + "EVEVEV", pri[3]);
             foreach (var delai in new[] { Tuple.Create(45, "    0"), Tuple.Create(66, "    1"), Tuple.Create(87, "    2"), Tuple.Create(108, "    3"), Tuple.Create(129, "    4") })
-                Assert.Equal(delai.Item2, pri[3].Substring(delai.Item1, 5));
-            Assert.Equal(sZd.Length, pri[3].Length);
+                Assert.Equal(delai.Item2, pri[4].Substring(delai.Item1, 5));
+            Assert.Equal(sZd.Length, pri[4].Length);
             Assert.Equal(new[] { "710780115ANO1" }, File.ReadAllLines(Path.Combine(DossierTravail, "PRIP.AN"), Encoding.Default));
+        }
+
+        [Fact]
+        public void CreaAnoInter_ecrit_chaque_champ_du_sejour_a_sa_place()
+        {
+            string sVar2018 = "V" + new string('2', 61) + "V";
+            Func<string, string> A_NIR = sDateEnt => Ligne(265, 0, "A", 1, "710780115", 19, "X", 20, "1", 21, "1560371123456", 34, "12", 36, "001",
+                39, "000000001", 48, "1560371123456", 61, "12", 75, "12061956", 83, "1", 84, sDateEnt, 92, "08032024", 202, sVar2018);
+            var ano = new traitement.OAnonymisation { OCnfCurr = NouvelleConfig(), sFicUtil = Fichier("gen.txt", A_NIR("04032024"), A_NIR("01011939")) };
+            ano.CreaAnoInter();
+
+            string[] inter = File.ReadAllLines(ano.sFicAnoTemp, Encoding.Default);
+            // Same number for the patient and the insured: the same pseudonym, if the code civil keeps its place
+            Assert.Equal(inter[0].Substring(5, 17), inter[0].Substring(22, 17));
+            Assert.Equal("A", inter[0].Substring(4, 1));
+            Assert.Equal("00000001" + "04032024" + "08032024" + "001" + "1" + new string(' ', 41) + "000000000000" + sVar2018, inter[0].Substring(44));
+            // An entry before 1940 gets the stay number 99999
+            Assert.Equal("99999", inter[1].Substring(39, 5));
+            Assert.Equal(inter[0].Length, inter[1].Length);
         }
 
         [Fact]

@@ -77,7 +77,7 @@ namespace FixedWidthRecords
 
 		public void ApplyChange( string field, string value )
 		{
-			string updated = string.Empty;
+			string updated = RawRecord;
 			try
 			{
 				if( field == Resources.StringTable.GetString(26910) )

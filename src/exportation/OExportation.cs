@@ -139,7 +139,7 @@ namespace exportation
             }
             catch (Exception ex)
             {
-                throw new OException("Erreur " + Environment.NewLine + ex.Message, ex.InnerException);
+                throw new OException("Erreur " + Environment.NewLine + ex.Message, ex);
             }
         }
 

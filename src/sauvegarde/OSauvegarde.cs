@@ -138,7 +138,7 @@ namespace sauvegarde
             DateTime Dat = DateTime.Now;
             // Splitting on the separators leaves the day, month and year pieces, which the format
             // has already padded to fixed widths.
-            string[] DatTT = Dat.Date.ToString("dd/MM/yyyy").Split(Sep);
+            string[] DatTT = Dat.Date.ToString("dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture).Split(Sep);
 
 
             // The result is 14 digits in the order ddMMyyyyHHmmss. At 9:05:03 the time part is

@@ -195,7 +195,7 @@ namespace traitement
                                 Fmt.Init(sSignCurr);
                                 sIdSej = CalcIdSej(Fmt.sNumANO, Fmt_Pre.sDateEnt);
 
-                                sf2.WriteLine("{0}{1}{2}{3}{4}{4}{5}{5}{6}{5}{7}{8}{9}{5}{5}{10}{10}",
+                                sf2.WriteLine("{0}{1}{2}{3}{4}{5}{6}{7}{8}{9}{10}{11}{12}{13}{14}{15}",
                                         Fmt.sCRSec, Fmt.sCRDatnais,Fmt.SexCode,Fmt.AdmCode,
                                         sIdSej.Substring(5, 1),
                                         Fmt.sNumANO, Fmt.sNumANOInd, sIdSej.Substring(0, 5),
@@ -251,7 +251,7 @@ namespace traitement
                                 if (Fmt.sTYPE_ENRGT == "PRIEJ")
                                 {
                                     szFinessEtabGeo = Fmt.sFINESS;
-                                    szCodeGeo = GeoLocaliser.CodePost2CodeGeo(Fmt.sCODEPOST, OCnfCurr.sDirTab + @"\Ville71.TXT");
+                                    szCodeGeo = GeoLocaliser.CodePost2CodeGeo(Fmt.sCODEPOST, OCnfCurr.sDirTab + @"\Ville71.TXT").PadRight(5);
                                     sf2.WriteLine("{0}{1}{2}{3}{4}{5}{6}{7}{8}",
                                         Fmt.sChain1, sfc.ReadLine(), Fmt.sSexe, szCodeGeo,
                                         Fmt.sChain2, Fmt.sCODEGESTION,
@@ -370,7 +370,7 @@ namespace traitement
                 DateTime dDateRef = DateTime.Parse(DateRef.Substring(0, 2) + "/" + DateRef.Substring(2, 2) + "/" + DateRef.Substring(4, 4));
                 if (dDateRef.Year < 1940)
                 {
-                    return "99999";
+                    return "99999A";
                 }
 
                 int IPP2 = 0;

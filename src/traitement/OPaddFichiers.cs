@@ -122,7 +122,7 @@ namespace traitement
             }
             catch (Exception e)
             {
-                throw new Exception(Resources.Global.MSgPadderFichiers2017, e.InnerException);
+                throw new Exception(Resources.Global.MSgPadderFichiers2017, e);
             }
         }
 
@@ -205,7 +205,7 @@ namespace traitement
                                     objLigne.Append(sLigne.Substring(13, 6));
                                     objLigne.Append(sLigne.Substring(28, 17));
                                     objLigne.Append(string.Empty.PadLeft(2));
-                                    objLigne.Append(sLigne.Substring(46, 2));
+                                    objLigne.Append(sLigne.Substring(45, 2));
                                     objLigne.Append(string.Empty.PadLeft(1));
                                     objLigne.Append(sLigne.Substring(47, 68));
                                     objLigne.Append(string.Empty.PadLeft(1));

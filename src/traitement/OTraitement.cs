@@ -508,7 +508,7 @@ namespace traitement
 
 		{
 
-			string sParam = sFiness + "-" + sTrimestre + "-" + sAnnee;
+			string sParam = sFiness + "." + sAnnee + "." + sTrimestre;
 
 
 

@@ -458,7 +458,7 @@ namespace traitement {
                 Console.WriteLine("Avant recod sSextmp " + sSextmp);
                 sSexeCivilte = OLigneCurr.sCodeCiv;
                 Console.WriteLine("Avant recod sSexeCivilte " + sSexeCivilte);
-                if (sSextmp != "2" && sSextmp != "X")
+                if (sSextmp != "X")
                 {
                     Console.WriteLine("Debut if sSextmp " + sSextmp);
 
@@ -485,7 +485,7 @@ namespace traitement {
             }
             catch(Exception exc)
             {
-                throw new Exception("Recod sex ligne lev" + Environment.NewLine,exc.InnerException);
+                throw new Exception("Recod sex ligne lev" + Environment.NewLine,exc);
             }
             finally
             {

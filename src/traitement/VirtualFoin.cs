@@ -44,7 +44,7 @@ namespace traitement
             try
             {
                 reader = new BinaryReader(assembly.GetManifestResourceStream(resourceName), Encoding.Default);
-                return reader.ReadBytes(5000);
+                return reader.ReadBytes((int)reader.BaseStream.Length);
             }
             catch
             {

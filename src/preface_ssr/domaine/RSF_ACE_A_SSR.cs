@@ -91,7 +91,7 @@ namespace preface_ssr.domaine
                 sb.Append("".PadLeft(4));    //n° ss + clé + filler
                 sb.Append(sDateNaissance);
                 sb.Append(sSexe);
-                sb.Append("");
+                sb.Append(sCodeCiv);
                 sb.Append("");
                 sb.Append("".PadLeft(9));    //Filler
                 sb.Append(sNumSecuInd);
@@ -111,7 +111,7 @@ namespace preface_ssr.domaine
 
         public void Replace(string sNomVariable, string sValeurVariable)
         {
-            string sRSF_ACE_Renvoi = string.Empty;
+            string sRSF_ACE_Renvoi = sRSF_ACE_Curr;
             try
             {
                 switch (sNomVariable)

@@ -4,7 +4,7 @@ namespace preface_ssr.domaine
     {
         public RSF_ACE_BCHM_SSR()
         {
-            RSF_ACE_autres_SSR.POS_NUM_ENTREE = 0x1c;
+            RSF_ACE_autres_SSR.POS_NUM_ENTREE = iPosNumEntree = 0x1c;
         }
 
         public static RSF_ACE_BCHM_SSR Parse(string sRSF_ACE)

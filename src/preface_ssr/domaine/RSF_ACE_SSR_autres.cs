@@ -14,6 +14,8 @@ namespace preface_ssr.domaine
     class RSF_ACE_autres_SSR : RSF_ACE_SSR
     {
         public static int POS_NUM_ENTREE;
+        // Position du numéro d'entrée de cet enregistrement (POS_NUM_ENTREE change à chaque construction)
+        protected int iPosNumEntree;
         public string sNumEntree;
         public string sRSF_ACE_Curr;
 
@@ -25,13 +27,13 @@ namespace preface_ssr.domaine
 
         public void Replace(string sNomVariable, string sValeurVariable)
         {
-            string sRSF_ACE_Renvoi = string.Empty;
+            string sRSF_ACE_Renvoi = sRSF_ACE_Curr;
             try
             {
                 switch (sNomVariable)
                 {
                     case NUM_EMTREE:
-                        sRSF_ACE_Renvoi = sRSF_ACE_Curr.Remove(POS_NUM_ENTREE, LG_NUM_ENTREE).Insert(POS_NUM_ENTREE, sValeurVariable);
+                        sRSF_ACE_Renvoi = sRSF_ACE_Curr.Remove(iPosNumEntree, LG_NUM_ENTREE).Insert(iPosNumEntree, sValeurVariable);
                         break;
                 }
                 sRSF_ACE_Curr = sRSF_ACE_Renvoi;

@@ -46,7 +46,7 @@ namespace Quatevia.PIVOINE.SERVICE
 		/// <returns>Code Géo (string)</returns>
 		private string CodeGeoNonTrouve(string codePost)
 		{
-			if(codePost.StartsWith("97")||codePost.StartsWith("98"))
+			if(codePost.StartsWith("97"))
 				return "ZZZ";
 			else if(codePost.StartsWith("20")||codePost.StartsWith("21"))
 				return "XXX";
@@ -74,6 +74,8 @@ namespace Quatevia.PIVOINE.SERVICE
 				return "BBB";
 			else if(codePost.StartsWith("98835"))
 				return "BBB";
+			else if(codePost.StartsWith("98"))
+				return "ZZZ";
 			else
 				return codePost.Substring(0,2)+"999";
 		}
@@ -134,7 +136,7 @@ namespace Quatevia.PIVOINE.SERVICE
 			};
 			try
 			{
-				if(!Regex.IsMatch(cp,"[0-9][A-BD,a-bd]{2}[0-9]"))
+				if(!Regex.IsMatch(cp,"[0-9][A-B\\d,a-b\\d]{2}[0-9]"))
 				{
 					return "BBB";
 				}
