@@ -36,6 +36,34 @@ namespace PREFACE_SSR.Tests
         }
 
         [Fact]
+        public void Periodes_trimestrielles_si_NbMois_vaut_3()
+        {
+            // The program's own config, NbMois set to 3, in a domain of its own
+            string sConfig = Path.Combine(DossierTravail, "trimestres.config");
+            File.WriteAllText(sConfig, File.ReadAllText(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile).Replace("key=\"NbMois\" value=\"1\"", "key=\"NbMois\" value=\"3\""));
+            var domaine = AppDomain.CreateDomain("NbMois3", null, new AppDomainSetup { ApplicationBase = DossierAppli, ConfigurationFile = sConfig });
+            try
+            {
+                domaine.DoCallBack(ListePeriodes);
+                // Cumulated months 3, 6, 9, 12, then the whole year; the second period is month 6
+                Assert.Equal("5 6", domaine.GetData("periodes"));
+            }
+            finally
+            {
+                AppDomain.Unload(domaine);
+            }
+        }
+
+        private static void ListePeriodes()
+        {
+            var gst = new configuration.OGestionInterface();
+            var cbPeriode = new ComboBox();
+            gst.InitCbTrim(cbPeriode, new ComboBox());
+            cbPeriode.SelectedIndex = 1;
+            AppDomain.CurrentDomain.SetData("periodes", cbPeriode.Items.Count + " " + gst.RenvoiPer(cbPeriode));
+        }
+
+        [Fact]
         public void Signature_concorde_puis_differe_si_un_fichier_signe_change()
         {
             string sSignature = File.ReadAllLines(Path.Combine(DossierAppli, "signature.txt"))[0].Split(';')[1];

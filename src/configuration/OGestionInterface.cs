@@ -51,7 +51,7 @@ namespace configuration
             try
             {
                 sPer = RecupPer();
-                if (sPer != "-1" && sPer != "-2" && sPer != "0" && sPer != "1")
+                if (sPer == "-1" || sPer == "-2" || sPer == "0" || sPer == "1")
                     sPer = "1";
                 sAnLib = "Année";
                 iPer = Convert.ToInt32(sPer);

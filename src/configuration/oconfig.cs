@@ -69,7 +69,7 @@ namespace configuration
             // on le crée.
             DirectoryInfo DossProfil = new DirectoryInfo(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData));
             string sDir = DossProfil.Parent.FullName + "\\ETS";
-            if ((Environment.OSVersion.Platform == PlatformID.Win32Windows) && (!Directory.Exists(sDir)))
+            if ((Environment.OSVersion.Platform == PlatformID.Win32NT) && (!Directory.Exists(sDir)))
             {
                 Directory.CreateDirectory(sDir);
             }
@@ -154,7 +154,7 @@ namespace configuration
             {
                 if (ParamRepertoire.VerifAuthorisationRep(value))
                 {
-                    ParamRepertoire.CopierVersRepertoire(DirSauv, value);                      // Copie <= Dossier actuel vers dossier UserChoice
+                    ParamRepertoire.CopierVersRepertoire(sDirSauv, value);                      // Copie <= Dossier actuel vers dossier UserChoice
                     DirSauv = value;
                     ParamRepertoire.SaveParamRepertoire(DirApp, DirSauv, String.Empty);                    // Sauvegarde des répertoires de travail et de sauvegarde au niveau de App.config
                 }

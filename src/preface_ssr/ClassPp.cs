@@ -87,6 +87,7 @@ namespace preface_ssr
                 OGstCurr.OConfCurr = OConfCurr;
 
                 _OCnfEpmsi = new Quatevia.ePMSI.EPOPClientConfiguration();
+                _OCnfEpmsi.LoadFromFile();
 
                 // Etat traitement status
                 EtatTraitement = false;
@@ -334,7 +335,7 @@ namespace preface_ssr
         private void mniLogFact_Click(object sender, System.EventArgs e)
         {
 
-            string[] txtFicLogFact = System.IO.Directory.GetFiles(OConfCurr.sDirLog, "ERRORS_*.ERR");
+            string[] txtFicLogFact = System.IO.Directory.GetFiles(OConfCurr.sDirLog, "ERRORS_*.ERR").OrderByDescending(File.GetLastWriteTime).ToArray();
 
             if (sLogFact == string.Empty && txtFicLogFact.Length != 0 && txtFicLogFact[0].ToString() != string.Empty)
             {
@@ -366,7 +367,7 @@ namespace preface_ssr
         // Ouvrir fichier de correspondances
         private void mniFicCorresp_Click(object sender, System.EventArgs e)
         {
-            string[] txtFicCorresp = System.IO.Directory.GetFiles(OConfCurr.sDirLog, "*.tra");
+            string[] txtFicCorresp = System.IO.Directory.GetFiles(OConfCurr.sDirLog, "*.tra").OrderByDescending(File.GetLastWriteTime).ToArray();
 
             if (sFicCorresp == string.Empty && txtFicCorresp.Length != 0 && txtFicCorresp[0].ToString() != string.Empty)
             {
@@ -395,7 +396,7 @@ namespace preface_ssr
 
             try
             {
-                string[] txtFicExp = System.IO.Directory.GetFiles(OConfCurr.sDirExp, "*.EXP");
+                string[] txtFicExp = System.IO.Directory.GetFiles(OConfCurr.sDirExp, "*.EXP").OrderByDescending(File.GetLastWriteTime).ToArray();
 
                 if (sFicExp == string.Empty && txtFicExp.Length != 0 && txtFicExp[0].ToString() != string.Empty)
                 {
@@ -460,7 +461,7 @@ namespace preface_ssr
 
             try
             {
-                string[] txtFicExp = System.IO.Directory.GetFiles(OConfCurr.sDirExp, "*.EXP");
+                string[] txtFicExp = System.IO.Directory.GetFiles(OConfCurr.sDirExp, "*.EXP").OrderByDescending(File.GetLastWriteTime).ToArray();
 
                 if (sFicExp == string.Empty && txtFicExp.Length != 0 && txtFicExp[0].ToString() != string.Empty)
                 {
@@ -661,6 +662,7 @@ namespace preface_ssr
 
                 frmP.ShowDialog(this);
                 frmP.Close();
+                frmP.Dispose();
             } catch (Exception err) {
                 MessageBox.Show("Problème de chargement des paramètres opérateur:" + Environment.NewLine + err.Message, "Attention", MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
@@ -672,7 +674,7 @@ namespace preface_ssr
 
             string title = "Fichier de travail généré ";
 
-            string[] ficXML = System.IO.Directory.GetFiles(OConfCurr.sDirLog, "temp_xml*.txt");
+            string[] ficXML = System.IO.Directory.GetFiles(OConfCurr.sDirLog, "temp_xml*.txt").OrderByDescending(File.GetLastWriteTime).ToArray();
 
             if (sLogXML == string.Empty && ficXML.Length != 0 && ficXML[0].ToString() != string.Empty)
             {
@@ -699,7 +701,7 @@ namespace preface_ssr
         // Procedure gérant l'ouverture des fichiers de logs
         private void rapportSynthèseToolStripMenuItem_Click(object sender, System.EventArgs e) {
 
-            string[] txtFicLogPre = System.IO.Directory.GetFiles(OConfCurr.sDirLog, "*.log");
+            string[] txtFicLogPre = System.IO.Directory.GetFiles(OConfCurr.sDirLog, "*.log").OrderByDescending(File.GetLastWriteTime).ToArray();
 
             if (sLogPreTt == string.Empty && txtFicLogPre.Length != 0 && txtFicLogPre[0].ToString() != string.Empty)
             {
@@ -731,7 +733,7 @@ namespace preface_ssr
         // Procedure gérant l'ouverture des fichiers de logs
         private void lignesEnErreurToolStripMenuItem_Click(object sender, System.EventArgs e) {
 
-            string[] txtFicLogPreErr = System.IO.Directory.GetFiles(OConfCurr.sDirLog, "*.err");
+            string[] txtFicLogPreErr = System.IO.Directory.GetFiles(OConfCurr.sDirLog, "*.err").OrderByDescending(File.GetLastWriteTime).ToArray();
 
             if (sLogPreTtErr == string.Empty && txtFicLogPreErr.Length != 0 && txtFicLogPreErr[0].ToString() != string.Empty)
             {
@@ -761,6 +763,7 @@ namespace preface_ssr
 
                 frmCoeff.ShowDialog(this);
                 frmCoeff.Close();
+                frmCoeff.Dispose();
             }
             catch (Exception err)
             {
@@ -772,7 +775,8 @@ namespace preface_ssr
         private void cbPeriode_DrawItem(object sender, DrawItemEventArgs e)
         {
             e.DrawBackground();
-            e.Graphics.DrawString(cbPeriode.Items[e.Index].ToString(), myFont, Brushes.Black, e.Bounds);
+            if (e.Index >= 0)
+                e.Graphics.DrawString(cbPeriode.Items[e.Index].ToString(), myFont, Brushes.Black, e.Bounds);
             e.DrawFocusRectangle();
         }
         #endregion
@@ -798,6 +802,7 @@ namespace preface_ssr
             }
             catch { 
                 // Si à l'intérieur du fichier, pas de valeur FINESS
+                sFiness = string.Empty;
                 throw new commun.OException("Problème à la lecture find fichier.");
             }
             finally { 
