@@ -11,7 +11,6 @@ namespace preface_ssr
       {
       internal static class Program
             {
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             [STAThread]
             private static void Main()
                   {

@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.CompilerServices;
 
 namespace preface_ssr.domaine
 {
@@ -30,28 +29,12 @@ namespace preface_ssr.domaine
         public bool bLongueurMinimale;
 
         public string Format;
-        int n;
-        public int iPosDat1 { [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return n; } [MethodImpl(MethodImplOptions.NoInlining)]
-            set { n = value; } }
-        int p;
-        public int iPosDat2 { [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return p; } [MethodImpl(MethodImplOptions.NoInlining)]
-            set { p = value; } }
-        int q;
-        public int iPosDat3 { [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return q; } [MethodImpl(MethodImplOptions.NoInlining)]
-            set { q = value; } }
-        int r;
-        public int iPosDat4 { [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return r; } [MethodImpl(MethodImplOptions.NoInlining)]
-            set { r = value; } }
-        int t;
-        public int iPosDat5 { [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return t; } [MethodImpl(MethodImplOptions.NoInlining)]
-            set { t = value; } }
+        public int iPosDat1 { get; set; }
+        public int iPosDat2 { get; set; }
+        public int iPosDat3 { get; set; }
+        public int iPosDat4 { get; set; }
+        public int iPosDat5 { get; set; }
         //verif des long+pos
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static RSF_ACE Typage(string sRSFCurr)
         {
             RSF_ACE renvoi = null;

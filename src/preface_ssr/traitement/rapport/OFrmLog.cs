@@ -20,7 +20,6 @@ namespace preface_ssr.traitement.rapport
             private System.Windows.Forms.ToolStripButton btPagePrec;
             private System.Windows.Forms.ToolStripButton btPageSuiv;
 
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             public OFrmLog(string sLibLog2View)
                   {
                   InitializeComponent();
@@ -29,7 +28,6 @@ namespace preface_ssr.traitement.rapport
                   this.Text = sLibLog2View;
                   }
 
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             private void OFrmLog_Load(object sender, EventArgs e)
                   {
                   // Owner is read directly, so the form must be shown with an owner, for example
@@ -37,7 +35,6 @@ namespace preface_ssr.traitement.rapport
                   this.Icon = this.Owner.Icon;
                   }
 
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             public void ViewLog(string sLog2View)
                   {
                   string StrErr = String.Empty;
@@ -72,7 +69,6 @@ namespace preface_ssr.traitement.rapport
                         }
                   }
 
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             private void btPrint_Click(object sender, EventArgs e)
                   {
                   try
@@ -87,7 +83,6 @@ namespace preface_ssr.traitement.rapport
                         }
                   }
 
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             private void btSave_Click(object sender, EventArgs e)
                   {
                   try
@@ -100,7 +95,6 @@ namespace preface_ssr.traitement.rapport
                         }
                   }
 
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             private void btPagePrec_Click(object sender, EventArgs e)
                   {
                   try
@@ -116,7 +110,6 @@ namespace preface_ssr.traitement.rapport
                         }
                   }
 
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             private void btPageSuiv_Click(object sender, EventArgs e)
                   {
                   try
@@ -129,7 +122,6 @@ namespace preface_ssr.traitement.rapport
                         }
                   }
 
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             protected override void Dispose(bool disposing)
                   {
                   // InitializeComponent never assigns components, so it stays null and only the
@@ -147,7 +139,6 @@ namespace preface_ssr.traitement.rapport
             /// four sides so it grows with the window, which opens maximized and centered on its
             /// parent. Buttons show only images, and their Text serves as the tooltip.
             /// </summary>
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             private void InitializeComponent()
                   {
                   System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(OFrmLog));

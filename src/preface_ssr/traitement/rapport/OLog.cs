@@ -22,7 +22,6 @@ namespace preface_ssr.traitement.rapport
             private string LogTrait;
             private string LogTraitHTML;
 
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             public OLog()
                   {
                   LogTrait = String.Empty;
@@ -31,7 +30,6 @@ namespace preface_ssr.traitement.rapport
 
             public OConfig OCnfCurr
                   {
-                  [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                   set { this.CnfCurr = value; }
                   }
 
@@ -40,7 +38,6 @@ namespace preface_ssr.traitement.rapport
             /// </summary>
             public String sLogTraitXML
                   {
-                  [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                   get { return this.CnfCurr.sDirLog + Resources.StringTable.GetString(17072); }
                   }
 
@@ -51,7 +48,6 @@ namespace preface_ssr.traitement.rapport
             /// </summary>
             public String sLogTraitHTML
                   {
-                  [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                   get
                   {
                   LogTraitHTML = CnfCurr.sDirLog + Resources.StringTable.GetString(17100);
@@ -62,7 +58,6 @@ namespace preface_ssr.traitement.rapport
                   }
                   }
 
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             public void GenereLog()
                   {
                   // The file is opened before the try, so a failure to create it, such as a
@@ -108,7 +103,6 @@ namespace preface_ssr.traitement.rapport
                         }
                   }
 
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             public void Dispose()
                   {
                   foreach (OLogDetail Detail in this)
@@ -117,7 +111,6 @@ namespace preface_ssr.traitement.rapport
                         }
                   }
 
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             private String ReturnLogContent(string sFic2Read)
                   {
                   String strLine = String.Empty;

@@ -12,7 +12,6 @@ namespace preface_ssr.traitement.rapport
             public string sLib;
             public string sLog;
 
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             public OLogDetail(string sLibSommaire, string sLogContent)
                   {
                   this.sLib = string.Empty;
@@ -25,7 +24,6 @@ namespace preface_ssr.traitement.rapport
             /// belongs after GenereLog, because a null sLog makes FileInfo throw in
             /// ReturnLogContent.
             /// </summary>
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             public void Dispose()
                   {
                   this.sLib = null;

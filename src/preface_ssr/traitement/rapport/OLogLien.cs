@@ -10,7 +10,6 @@ namespace preface_ssr.traitement.rapport
             public string sLib;
             public string sLog;
 
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             public OLogLien(string sLibLink, string sLogLink)
                   {
                   this.sLib = string.Empty;
@@ -18,7 +17,6 @@ namespace preface_ssr.traitement.rapport
                   this.sLib = sLibLink;
                   this.sLog = sLogLink;
                   }
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             public void Dispose()
                   {
                   this.sLib = null;
