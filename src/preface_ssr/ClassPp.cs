@@ -797,7 +797,7 @@ namespace preface_ssr
                 }
 
                 if (line != null) { 
-                    sFiness = line.Substring(1,9);
+                    sFiness = line.Substring(domaine.RSF_ACE.POS_FINESS, domaine.RSF_ACE.LG_FINESS);
                 }
             }
             catch { 

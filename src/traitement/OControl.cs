@@ -177,14 +177,14 @@ namespace traitement
 
                             if (Struct_temp.GetType() == typeof(preface_ssr.domaine.RSF_ACE_A_SSR))
                             {
-                                sVidhosp.Append(sRead.Substring(39, 9));
+                                sVidhosp.Append(sRead.Substring(39, preface_ssr.domaine.RSF_ACE_SSR.LG_NUM_ENTREE));
                             }
                             else
                             {
-                                sVidhosp.Append(sRead.Substring(preface_ssr.domaine.RSF_ACE_autres_SSR.POS_NUM_ENTREE, 9));
+                                sVidhosp.Append(sRead.Substring(preface_ssr.domaine.RSF_ACE_autres_SSR.POS_NUM_ENTREE, preface_ssr.domaine.RSF_ACE_SSR.LG_NUM_ENTREE));
                             }
 
-                            sFinessValue.Append(sRead.Substring(10, 9));
+                            sFinessValue.Append(sRead.Substring(preface_ssr.domaine.RSF_ACE.POS_FINESSGEO, preface_ssr.domaine.RSF_ACE.LG_FINESS));
 
                             if (sFinessValue.ToString().Trim() != string.Empty && !lstFinessJuridiqueTechnique.Contains(sFinessValue.ToString()))
                             {

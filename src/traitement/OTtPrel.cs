@@ -80,8 +80,8 @@ namespace traitement {
             NbLigFic.Add(libNbDictionary.nbErrTYP, 0);
             NbLigFic.Add(libNbDictionary.nbErrTYP_A, 0);
             NbLigFic.Add(libNbDictionary.nbErrLG, 0);
-            string sLigneSQL = string.Empty;
-            string sLigne1464 = string.Empty, sLigneCurr = string.Empty;
+            string sLigneRsf = string.Empty;
+            string sDateEntSej = string.Empty, sDateCurr = string.Empty;
             int iNumLigTra = 0;
             bool InfoLigneRsfA_Nok = true;
             bool bPurgeLigVide = false;
@@ -99,19 +99,19 @@ namespace traitement {
                 {
 #region ***
                     
-                    while ((sLigneSQL = SR.ReadLine()) != null)
+                    while ((sLigneRsf = SR.ReadLine()) != null)
                     {
-                        if (sLigneSQL.Trim() != string.Empty)
+                        if (sLigneRsf.Trim() != string.Empty)
                         {
                             NbLigFic[libNbDictionary.nbLigFic] += 1;
                             //
-                            RSF_ACE ACE = RSF_ACE.Typage(sLigneSQL);
+                            RSF_ACE ACE = RSF_ACE.Typage(sLigneRsf);
                             if (ACE.bLongueurMinimale)
                             {
                                 if (ACE.GetType() == typeof(RSF_ACE))
                                 {
                                     //Ecriture de l'entete du fichier qui ne convient pas
-                                    SW.WriteLine(sLigneSQL);
+                                    SW.WriteLine(sLigneRsf);
                                     bPurgeLigVide = true;
                                 }
                                 else
@@ -127,7 +127,7 @@ namespace traitement {
                                     if (ACE.GetType() == typeof(RSF_ACE_SSR))
                                     {
                                         NbLigFic[libNbDictionary.nbErrTYP] += 1;
-                                        LstErr.Add(new OErrPrel(NbLigFic[libNbDictionary.nbLigFic], "Type RSF suivi Pilote des Traitements", sLigneSQL)); 
+                                        LstErr.Add(new OErrPrel(NbLigFic[libNbDictionary.nbLigFic], "Type RSF suivi Pilote des Traitements", sLigneRsf)); 
                                     }
                                     else //Fichier ACE_ssr
                                     {
@@ -135,7 +135,7 @@ namespace traitement {
                                         if (!ACE.bLongueurCorrecte)
                                         {
                                             NbLigFic[libNbDictionary.nbErrLG] += 1;
-                                            LstErr.Add(new OErrPrel(NbLigFic[libNbDictionary.nbLigFic], "Ligne erronnée", sLigneSQL)); 
+                                            LstErr.Add(new OErrPrel(NbLigFic[libNbDictionary.nbLigFic], "Ligne erronnée", sLigneRsf)); 
                                             if (ACE.GetType() == typeof(RSF_ACE_A_SSR))
                                                 //Ligne 'A'
                                                 InfoLigneRsfA_Nok = false;
@@ -147,27 +147,27 @@ namespace traitement {
                                             {
 #region *Traitement ligne 'A'*
                                                 //Parse méthode qui existe pour chaque R/
-                                                RSF_ACE_A_SSR R1 = RSF_ACE_A_SSR.Parse(sLigneSQL);
+                                                RSF_ACE_A_SSR R1 = RSF_ACE_A_SSR.Parse(sLigneRsf);
                                                 if (R1 != null)
                                                 {
                                                     //incrementation numero enreg
                                                     iNumLigTra += 1;
                                                     //constitution fichier de correspondance Numéro ligne entree
-                                                    LstCorrNum.Add(new TRA(R1.sNumEntree, iNumLigTra.ToString().PadLeft(9,'0')));
+                                                    LstCorrNum.Add(new TRA(R1.sNumEntree, iNumLigTra.ToString().PadLeft(RSF_ACE_SSR.LG_NUM_ENTREE, '0')));
                                                     //Numero enregistrement dans la ligne
-                                                    R1.Replace(RSF_ACE.NUM_EMTREE, iNumLigTra.ToString().PadLeft(9, '0'));
+                                                    R1.Replace(RSF_ACE.NUM_ENTREE, iNumLigTra.ToString().PadLeft(RSF_ACE_SSR.LG_NUM_ENTREE, '0'));
                                                     //Recod sex
                                                     RecodSex(R1);
 
                                                     SW.WriteLine(R1.ToString());                                               
 
-                                                    sLigne1464 = sLigneSQL.Substring(R1.iPosDat1, 8);
-                                                    sLigneCurr = sLigneSQL.Substring(R1.iPosDat2, 8);
+                                                    sDateEntSej = sLigneRsf.Substring(R1.iPosDat1, RSF_ACE.LG_DATE);
+                                                    sDateCurr = sLigneRsf.Substring(R1.iPosDat2, RSF_ACE.LG_DATE);
                                                     Date2_05 = Date3_09 = Date4_13 = Date5_17 = string.Empty;
 
                                                     //12/03/2013
                                                     //Calcul Age
-                                                    SWJours.WriteLine(CalculAge(sLigne1464, sLigneCurr));
+                                                    SWJours.WriteLine(CalculAge(sDateEntSej, sDateCurr));
 
                                                     InfoLigneRsfA_Nok = true;                                            
 #endregion
@@ -175,14 +175,14 @@ namespace traitement {
                                                 else
                                                 {
                                                     NbLigFic[libNbDictionary.nbErrTYP_A] += 1;
-                                                    LstErr.Add(new OErrPrel(NbLigFic[libNbDictionary.nbLigFic], "Ligne 'A' non conforme", sLigneSQL));
+                                                    LstErr.Add(new OErrPrel(NbLigFic[libNbDictionary.nbLigFic], "Ligne 'A' non conforme", sLigneRsf));
                                                     InfoLigneRsfA_Nok = false;
                                                 }
                                             }
                                             else if (!InfoLigneRsfA_Nok)
                                             {
                                                 NbLigFic[libNbDictionary.nbErrTYP_A] += 1;
-                                                LstErr.Add(new OErrPrel(NbLigFic[libNbDictionary.nbLigFic], "Ligne 'A' non conforme", sLigneSQL));
+                                                LstErr.Add(new OErrPrel(NbLigFic[libNbDictionary.nbLigFic], "Ligne 'A' non conforme", sLigneRsf));
                                             }
                                             //Lignes A et suivantes acceptées
                                             else 
@@ -190,19 +190,19 @@ namespace traitement {
                                                 #region *Traitement Bloc (BCMPL,...)*
                                                         if (ACE.GetType() == typeof(RSF_ACE_BCHMPL_SSR))
                                                         {
-                                                            RSF_ACE_BCHMPL_SSR R1 = RSF_ACE_BCHMPL_SSR.Parse(sLigneSQL);
+                                                            RSF_ACE_BCHMPL_SSR R1 = RSF_ACE_BCHMPL_SSR.Parse(sLigneRsf);
                                                             if (R1 != null)
                                                             {
                                                                 //Numero enregistrement dans la ligne
-                                                                R1.Replace(RSF_ACE.NUM_EMTREE, iNumLigTra.ToString().PadLeft(9, '0'));
+                                                                R1.Replace(RSF_ACE.NUM_ENTREE, iNumLigTra.ToString().PadLeft(RSF_ACE_SSR.LG_NUM_ENTREE, '0'));
 
-                                                                sLigneCurr = sLigneSQL.Substring(R1.iPosDat1, 8);
+                                                                sDateCurr = sLigneRsf.Substring(R1.iPosDat1, RSF_ACE.LG_DATE);
                                                                 if (R1.Format == "8")
                                                                 {
-                                                                    Date2_05 = sLigneSQL.Substring(R1.iPosDat2, 8);
-                                                                    Date3_09 = sLigneSQL.Substring(R1.iPosDat3, 8);
-                                                                    Date4_13 = sLigneSQL.Substring(R1.iPosDat4, 8);
-                                                                    Date5_17 = sLigneSQL.Substring(R1.iPosDat5, 8);
+                                                                    Date2_05 = sLigneRsf.Substring(R1.iPosDat2, RSF_ACE.LG_DATE);
+                                                                    Date3_09 = sLigneRsf.Substring(R1.iPosDat3, RSF_ACE.LG_DATE);
+                                                                    Date4_13 = sLigneRsf.Substring(R1.iPosDat4, RSF_ACE.LG_DATE);
+                                                                    Date5_17 = sLigneRsf.Substring(R1.iPosDat5, RSF_ACE.LG_DATE);
                                                                 }
                                                             
                                                                 SW.WriteLine(R1.ToString());
@@ -210,18 +210,18 @@ namespace traitement {
                                                                 //12/03/2013 Calcul du nb de jours
                                                                 if (R1.Format == "8")
                                                                     SWJours.WriteLine("{0}{1}{2}{3}{4}", 
-                                                                        NbJoursEntre2Dates(sLigne1464, sLigneCurr), 
-                                                                        NbJoursEntre2Dates(sLigne1464, Date2_05),
-                                                                        NbJoursEntre2Dates(sLigne1464, Date3_09),
-                                                                        NbJoursEntre2Dates(sLigne1464, Date4_13),
-                                                                        NbJoursEntre2Dates(sLigne1464, Date5_17));
+                                                                        NbJoursEntre2Dates(sDateEntSej, sDateCurr), 
+                                                                        NbJoursEntre2Dates(sDateEntSej, Date2_05),
+                                                                        NbJoursEntre2Dates(sDateEntSej, Date3_09),
+                                                                        NbJoursEntre2Dates(sDateEntSej, Date4_13),
+                                                                        NbJoursEntre2Dates(sDateEntSej, Date5_17));
                                                                 else
-                                                                    SWJours.WriteLine(NbJoursEntre2Dates(sLigne1464, sLigneCurr));
+                                                                    SWJours.WriteLine(NbJoursEntre2Dates(sDateEntSej, sDateCurr));
                                                             }
                                                             else
                                                             {
                                                                 NbLigFic[libNbDictionary.nbErrLG] += 1;
-                                                                LstErr.Add(new OErrPrel(NbLigFic[libNbDictionary.nbLigFic], "Ligne erronnée", sLigneSQL)); 
+                                                                LstErr.Add(new OErrPrel(NbLigFic[libNbDictionary.nbLigFic], "Ligne erronnée", sLigneRsf)); 
                                                             }
                                                         }
 #endregion                                            
@@ -233,10 +233,10 @@ namespace traitement {
                             else
                             {
                                 NbLigFic[libNbDictionary.nbErrLG] += 1;
-                                LstErr.Add(new OErrPrel(NbLigFic[libNbDictionary.nbLigFic], "Ligne erronnée", sLigneSQL));
+                                LstErr.Add(new OErrPrel(NbLigFic[libNbDictionary.nbLigFic], "Ligne erronnée", sLigneRsf));
                             }
                         }
-                    }//while sLigneSQL != null
+                    }//while sLigneRsf != null
 #endregion                                        
                 }
 
@@ -377,8 +377,8 @@ namespace traitement {
         /// <summary>
         /// Calcul de l'age
         /// </summary>
-        /// <param name="DatEntSej">Format sLigneSQL.Substring(418,8)</param>
-        /// <param name="DatNaiss">Format sLigneSQL.Substring(133,8)</param>
+        /// <param name="DatEntSej">Format sLigneRsf.Substring(418,8)</param>
+        /// <param name="DatNaiss">Format sLigneRsf.Substring(133,8)</param>
         private static string CalculAge(string DatEntSej, string DatNaiss)
         {
             //On suppose que l'age ne dépassera pas 999 ans

@@ -20,7 +20,7 @@ namespace preface_ssr.domaine
         public const int LG_RG_NAISS = 1;
         public const int LG_TAILLEENTETE = 59;
 
-        public const string NUM_EMTREE = "NUM_ENTREE";
+        public const string NUM_ENTREE = "NUM_ENTREE";
         public const string SEXE = "SEXE";
 
         public bool bLongueurCorrecte;

@@ -116,12 +116,12 @@ namespace preface_ssr.domaine
             {
                 switch (sNomVariable)
                 {
-                    case NUM_EMTREE:
+                    case NUM_ENTREE:
                         sRSF_ACE_Renvoi = sRSF_ACE_Curr.Remove(39, LG_NUM_ENTREE)
                                                     .Insert(39, sValeurVariable);
                         break;
-                    case "SEXE":
-                        sRSF_ACE_Renvoi = sRSF_ACE_Curr.Remove(19, 1)
+                    case SEXE:
+                        sRSF_ACE_Renvoi = sRSF_ACE_Curr.Remove(19, LG_SEXE)
                         .Insert(19, sValeurVariable);
                         break;
                 }

@@ -4,43 +4,37 @@ namespace preface_ssr.domaine
     {
         public RSF_ACE_BCHM_SSR()
         {
-            RSF_ACE_autres_SSR.POS_NUM_ENTREE = iPosNumEntree = 0x1c;
+            POS_NUM_ENTREE = iPosNumEntree = 28;
         }
 
         public static RSF_ACE_BCHM_SSR Parse(string sRSF_ACE)
         {
-            RSF_ACE_BCHM_SSR skssr = null;
-            RSF_ACE_BCHM_SSR ssr;
+            RSF_ACE_BCHM_SSR renvoi = null;
             try
             {
-                skssr = new RSF_ACE_BCHM_SSR {
-                    sNumEntree = sRSF_ACE.Substring(RSF_ACE_autres_SSR.POS_NUM_ENTREE, 9),
+                renvoi = new RSF_ACE_BCHM_SSR {
+                    sNumEntree = sRSF_ACE.Substring(POS_NUM_ENTREE, LG_NUM_ENTREE),
                     sRSF_ACE_Curr = sRSF_ACE,
-                    Format = sRSF_ACE.Substring(0, 1)
+                    Format = sRSF_ACE.Substring(POS_FMT, LG_TYPE_ENR)
                 };
-                string sFmt = skssr.Format;
-                if (sFmt != null)
+                switch (renvoi.Format)
                 {
-                    switch (sFmt)
-                    {
-                        case "A":
-                            skssr.iPosDat1 = 0x2d;
-                            break;
-                        case "C":
-                            skssr.iPosDat1 = 0x25;
-                            break;
-                        case "B":
-                            skssr.iPosDat1 = 0x2a;
-                            break;
-                    }
+                    case "A":
+                        renvoi.iPosDat1 = 45;
+                        break;
+                    case "C":
+                        renvoi.iPosDat1 = 37;
+                        break;
+                    case "B":
+                        renvoi.iPosDat1 = 42;
+                        break;
                 }
-                ssr = skssr;
+                return renvoi;
             }
             catch
             {
-                ssr = null;
+                return null;
             }
-            return ssr;
         }
     }
 }

@@ -32,7 +32,7 @@ namespace preface_ssr.domaine
             {
                 switch (sNomVariable)
                 {
-                    case NUM_EMTREE:
+                    case NUM_ENTREE:
                         sRSF_ACE_Renvoi = sRSF_ACE_Curr.Remove(iPosNumEntree, LG_NUM_ENTREE).Insert(iPosNumEntree, sValeurVariable);
                         break;
                 }
