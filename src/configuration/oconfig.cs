@@ -263,7 +263,7 @@ namespace configuration
         }
 
         // Chemin du fichier .txt contenant la liste des écrasés.
-        public string DatabaseFile
+        public string sFicBd
         {
            get
             {

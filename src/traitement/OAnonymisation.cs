@@ -134,7 +134,7 @@ namespace traitement
         /// - au CD concernant le différé
         /// - à l'audit pour l'anonymisation définitive
         /// </summary>
-        public string DefaultAnoFile
+        public string sFicAnoDef
         {
             get
             {
@@ -150,7 +150,7 @@ namespace traitement
         /// <summary>
         /// Fichier en sortie définitif de l'anonymisation
         /// </summary>
-        public string AnoFile
+        public string sFicAno
         {
             get
             {
@@ -168,8 +168,8 @@ namespace traitement
 
         public void MajParam(string sParametres) 
         { 
-            DefaultAnoFile = sParametres;
-            AnoFile = sParametres;
+            sFicAnoDef = sParametres;
+            sFicAno = sParametres;
         }
 
         public void CreaAnoInter()
@@ -196,12 +196,12 @@ namespace traitement
                                 sIdSej = CalcIdSej(Fmt.sNumANO, Fmt_Pre.sDateEnt);
 
                                 sf2.WriteLine("{0}{1}{2}{3}{4}{5}{6}{7}{8}{9}{10}{11}{12}{13}{14}{15}",
-                                        Fmt.sCRSec, Fmt.sCRDatnais,Fmt.SexCode,Fmt.AdmCode,
+                                        Fmt.sCRSec, Fmt.sCRDatnais,Fmt.sCRSex,Fmt.sCRAdm,
                                         sIdSej.Substring(5, 1),
                                         Fmt.sNumANO, Fmt.sNumANOInd, sIdSej.Substring(0, 5),
                                         Fmt_Pre.sNumSequentiel, Fmt_Pre.sDateEnt, Fmt_Pre.sDateSor,
                                         Fmt_Pre.sRgBenef, Fmt_Pre.sRgNaiss,
-                                        string.Empty.PadLeft(41), Fmt.CRvar2018, Fmt_Pre.sVar2018
+                                        string.Empty.PadLeft(41), Fmt.sCRVar2018, Fmt_Pre.sVar2018
                                       );
                             }
                         } //~while((sChaine = sf.ReadLine()) != null)
@@ -238,7 +238,7 @@ namespace traitement
             {
                 using (StreamReader sf = new StreamReader(sFicUtil, Encoding.Default))
                 {
-                    using (StreamWriter sf2 = new StreamWriter(sDirSauvOut + DefaultAnoFile, false, Encoding.Default))
+                    using (StreamWriter sf2 = new StreamWriter(sDirSauvOut + sFicAnoDef, false, Encoding.Default))
                     {
                         using (StreamReader sfc = new StreamReader(sFicDelai, Encoding.Default))
                         {
@@ -305,7 +305,7 @@ namespace traitement
 
                 using (StreamReader sf2 = new StreamReader(sFicAnoTemp, Encoding.Default))
                 {
-                    using (StreamWriter sf3 = new StreamWriter(sDirSauvOut + AnoFile, false, Encoding.Default))
+                    using (StreamWriter sf3 = new StreamWriter(sDirSauvOut + sFicAno, false, Encoding.Default))
                     {
                         while ((sDaDate = sf2.ReadLine()) != null)
                         {
@@ -376,7 +376,7 @@ namespace traitement
                 int IPP2 = 0;
                 for (int i = 0; i < 17; i++)
                 {
-                    IPP2 += (int)IPP[i];
+                    IPP2 += IPP[i];
                 }
                 int Sj = (IPP2 % 27) + 1;
                 int Sm = (IPP2 % 11) + 1;
@@ -403,7 +403,7 @@ namespace traitement
         public void Dispose()
         {
             FicEnt = null;
-            FicAnoDef = null; ;
+            FicAnoDef = null;
             sbInter = null;
             sSignCurr = null;
 
@@ -457,7 +457,7 @@ namespace traitement
                 }
             }
             // Clef de recomposition de l'anonymisat SEX
-            public string SexCode  
+            public string sCRSex  
             { 
                 get
                 {
@@ -465,7 +465,7 @@ namespace traitement
                 }
             }
             // Clef de recomposition de l'anonymisat ADM
-            public string AdmCode  
+            public string sCRAdm  
             { 
                 get
                 {
@@ -512,7 +512,7 @@ namespace traitement
 			    }
 		    }
             // CRVAR2018 => On récupère tout depuis le col 128 à 139
-            public string CRvar2018
+            public string sCRVar2018
             { 
                 get
                 {
@@ -520,7 +520,7 @@ namespace traitement
                 }
             }
             // VAR2018 => On récupère tout depuis le col 337 à 399
-            public string VAR2018 
+            public string sVar2018 
 		    { 
 			    get
 			    {
