@@ -225,7 +225,7 @@ namespace configuration
             {
                 string[] elemcol ;
                 elemcol = ConfigurationManager.AppSettings["FondApp"].Split(',');
-                col = Color.FromArgb((Byte)Convert.ToByte(elemcol[0]), (Byte)Convert.ToByte(elemcol[1]), (Byte)Convert.ToByte(elemcol[2]));
+                col = Color.FromArgb(Convert.ToByte(elemcol[0]), Convert.ToByte(elemcol[1]), Convert.ToByte(elemcol[2]));
             }
             catch
             {

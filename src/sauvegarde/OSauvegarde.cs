@@ -143,15 +143,13 @@ namespace sauvegarde
 
             // The result is 14 digits in the order ddMMyyyyHHmmss. At 9:05:03 the time part is
             // "090503", because the hours, minutes and seconds are each padded to two digits.
-            string CalculVersion = 
+            return
                 DatTT[0].PadLeft(2, '0')
                 + DatTT[1].PadLeft(2, '0')
                 + DatTT[2].PadLeft(4, '0')
                 + Dat.Hour.ToString().PadLeft(2, '0')
                 + Dat.Minute.ToString().PadLeft(2, '0')
                 + Dat.Second.ToString().PadLeft(2, '0');
-            	
-			return CalculVersion;
         }
 
         /// <summary>
@@ -226,8 +224,8 @@ namespace sauvegarde
                 {
                     // The last segment of the path is the bare file name, used both for filtering
                     // and as the copy's name.
-                    string[] sFile__ = Fics[i].ToString().Split('\\', '/');
-                    string sFile = sFile__[sFile__.Length - 1];
+                    string[] sPartiesChemin = Fics[i].ToString().Split('\\', '/');
+                    string sFile = sPartiesChemin[sPartiesChemin.Length - 1];
                     // Recherche de fichiers spécifiques à exclure
                     // si fichiers de paramétrages sont récupérés 
                     if (!sFile.EndsWith(".UNI") &&

@@ -51,7 +51,7 @@ namespace traitement
         /// <summary>
         /// Padding du fichier RSF_A 2012.
         /// </summary>
-        public void PadFiles2012()
+        public void Padd_2012()
         {
             try
             {
@@ -113,7 +113,7 @@ namespace traitement
         /// <summary>
         /// Padding des fichiers ANO_ACE et RSF_A 2017.
         /// </summary>
-        public void PadFiles2017()
+        public void Padd_2017()
         {
             try
             {

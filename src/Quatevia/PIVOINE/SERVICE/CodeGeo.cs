@@ -191,16 +191,16 @@ namespace Quatevia.PIVOINE.SERVICE
 
 					DeptOffset=((CpDepart-1)*ByteBlockCommune)+ByteBlockDepartement;
 					//	L'offset à lire commence à 64 octets pour le premier département
-					TableStream.Seek((long)DeptOffset,SeekOrigin.Begin);
+					TableStream.Seek(DeptOffset,SeekOrigin.Begin);
 					//	lit l'offset de départ
-					int StartOffset=System.Convert.ToInt32(TableReader.ReadByte()*256+TableReader.ReadByte());
+					int StartOffset=TableReader.ReadByte()*256+TableReader.ReadByte();
 					//	lit l'offset de fin
-					int EndOffset=System.Convert.ToInt32(TableReader.ReadByte()*256+TableReader.ReadByte());
+					int EndOffset=TableReader.ReadByte()*256+TableReader.ReadByte();
 					TailleDepartement=EndOffset-StartOffset;				
 					if(TailleDepartement!=0)
 					{
 						byte[] ByteEnreg = new byte[TailleDepartement*IndexSizeOffset];
-						TableStream.Seek((long)(OffsetOffset*ByteBlockCommune+StartOffset*IndexSizeOffset+ByteBlockDepartement),SeekOrigin.Begin);
+						TableStream.Seek(OffsetOffset*ByteBlockCommune+StartOffset*IndexSizeOffset+ByteBlockDepartement,SeekOrigin.Begin);
 						ByteEnreg=TableReader.ReadBytes(TailleDepartement*IndexSizeOffset);
 						long RetCodeGeo;
 						int Trouver=System.Convert.ToInt32(cp.Substring(3,2));
@@ -216,7 +216,7 @@ namespace Quatevia.PIVOINE.SERVICE
 						}							
 						if(SearchVal<(TailleDepartement*4))
 						{								
-							RetCodeGeo=(long)(ByteEnreg[SearchVal+1]*256*256+ByteEnreg[SearchVal+2]*256+ByteEnreg[SearchVal+3]);
+							RetCodeGeo=ByteEnreg[SearchVal+1]*256*256+ByteEnreg[SearchVal+2]*256+ByteEnreg[SearchVal+3];
 							return recodeg(RetCodeGeo);							
 						}
 						else
