@@ -82,7 +82,7 @@ namespace FixedWidthRecords
 			{
 				if( field == Resources.StringTable.GetString(26910) )
 				{
-					updated = RawRecord.Remove( SpareStart + 22, 9 ).Insert( SpareStart + 22, value );
+					updated = RawRecord.Remove( ReferenceStart, 9 ).Insert( ReferenceStart, value );
 				}
 				else if( field == Resources.StringTable.GetString(26934) )
 				{

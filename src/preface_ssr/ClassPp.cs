@@ -337,10 +337,10 @@ namespace preface_ssr
 
             string[] txtFicLogFact = System.IO.Directory.GetFiles(OConfCurr.sDirLog, "ERRORS_*.ERR").OrderByDescending(File.GetLastWriteTime).ToArray();
 
-            if (sLogFact == string.Empty && txtFicLogFact.Length != 0 && txtFicLogFact[0].ToString() != string.Empty)
+            if (sLogFact == string.Empty && txtFicLogFact.Length != 0 && txtFicLogFact[0] != string.Empty)
             {
                 MessageBox.Show("Vous n'avez pas encore effectué de transfert de fichier.\nMais vous allez accéder au dernier fichier créé.", "Message", MessageBoxButtons.OK, MessageBoxIcon.Information);
-                System.Diagnostics.Process.Start(txtFicLogFact[0].ToString());
+                System.Diagnostics.Process.Start(txtFicLogFact[0]);
             }
             else
             {
@@ -369,10 +369,10 @@ namespace preface_ssr
         {
             string[] txtFicCorresp = System.IO.Directory.GetFiles(OConfCurr.sDirLog, "*.tra").OrderByDescending(File.GetLastWriteTime).ToArray();
 
-            if (sFicCorresp == string.Empty && txtFicCorresp.Length != 0 && txtFicCorresp[0].ToString() != string.Empty)
+            if (sFicCorresp == string.Empty && txtFicCorresp.Length != 0 && txtFicCorresp[0] != string.Empty)
             {
                 MessageBox.Show("Vous n'avez pas encore effectué de transfert de fichier.\nMais vous allez accéder au dernier fichier créé.", "Message", MessageBoxButtons.OK, MessageBoxIcon.Information);
-                System.Diagnostics.Process.Start(txtFicCorresp[0].ToString());
+                System.Diagnostics.Process.Start(txtFicCorresp[0]);
             }
             else
             {
@@ -398,10 +398,10 @@ namespace preface_ssr
             {
                 string[] txtFicExp = System.IO.Directory.GetFiles(OConfCurr.sDirExp, "*.EXP").OrderByDescending(File.GetLastWriteTime).ToArray();
 
-                if (sFicExp == string.Empty && txtFicExp.Length != 0 && txtFicExp[0].ToString() != string.Empty)
+                if (sFicExp == string.Empty && txtFicExp.Length != 0 && txtFicExp[0] != string.Empty)
                 {
                     MessageBox.Show("Vous n'avez pas encore effectué d'exportation.\nMais vous allez accéder au dernier fichier exporté.", "Information", MessageBoxButtons.OK, MessageBoxIcon.Information);
-                    sFicExp = txtFicExp[0].ToString();
+                    sFicExp = txtFicExp[0];
                     bDernierFic = true;
                 }
                 else if (sFicExp == string.Empty)
@@ -463,10 +463,10 @@ namespace preface_ssr
             {
                 string[] txtFicExp = System.IO.Directory.GetFiles(OConfCurr.sDirExp, "*.EXP").OrderByDescending(File.GetLastWriteTime).ToArray();
 
-                if (sFicExp == string.Empty && txtFicExp.Length != 0 && txtFicExp[0].ToString() != string.Empty)
+                if (sFicExp == string.Empty && txtFicExp.Length != 0 && txtFicExp[0] != string.Empty)
                 {
                     MessageBox.Show("Vous n'avez pas encore effectué d'exportation.\nMais vous allez transmettre le dernier fichier exporté.", "Transmission", MessageBoxButtons.OK, MessageBoxIcon.Information);
-                    sFicExp = txtFicExp[0].ToString();
+                    sFicExp = txtFicExp[0];
                     bDernierFic = true;
                 }
 
@@ -625,7 +625,7 @@ namespace preface_ssr
                 sLibTrimestre = string.Empty;
             }
             sAnnee = OGstCurr.RenvoiVariableIni("annee");
-            sParam = "PFS ".ToString() + OConfCurr.sAppli + " - version:" + OConfCurr.sVersion;
+            sParam = "PFS " + OConfCurr.sAppli + " - version:" + OConfCurr.sVersion;
             if (sFiness != "" && sLibTrimestre != "" && sAnnee != "") { 
                 sParam = sParam + " -- " + sFiness + " pour " + sLibTrimestre + " de l'année " + sAnnee + " --";
             }
@@ -676,10 +676,10 @@ namespace preface_ssr
 
             string[] ficXML = System.IO.Directory.GetFiles(OConfCurr.sDirLog, "temp_xml*.txt").OrderByDescending(File.GetLastWriteTime).ToArray();
 
-            if (sLogXML == string.Empty && ficXML.Length != 0 && ficXML[0].ToString() != string.Empty)
+            if (sLogXML == string.Empty && ficXML.Length != 0 && ficXML[0] != string.Empty)
             {
                 title += "-> de la dernière opération";
-                sLogXML = ficXML[0].ToString();
+                sLogXML = ficXML[0];
             }
 
             preface_ssr.traitement.rapport.OFrmLog FrmLog = new preface_ssr.traitement.rapport.OFrmLog(title);
@@ -703,10 +703,10 @@ namespace preface_ssr
 
             string[] txtFicLogPre = System.IO.Directory.GetFiles(OConfCurr.sDirLog, "*.log").OrderByDescending(File.GetLastWriteTime).ToArray();
 
-            if (sLogPreTt == string.Empty && txtFicLogPre.Length != 0 && txtFicLogPre[0].ToString() != string.Empty)
+            if (sLogPreTt == string.Empty && txtFicLogPre.Length != 0 && txtFicLogPre[0] != string.Empty)
             {
                 MessageBox.Show("Vous n'avez pas encore effectué de transfert de fichier.\nMais vous allez accéder au dernier fichier créé.", "Message", MessageBoxButtons.OK, MessageBoxIcon.Information);
-                System.Diagnostics.Process.Start(txtFicLogPre[0].ToString());
+                System.Diagnostics.Process.Start(txtFicLogPre[0]);
             }
             else
             {
@@ -735,10 +735,10 @@ namespace preface_ssr
 
             string[] txtFicLogPreErr = System.IO.Directory.GetFiles(OConfCurr.sDirLog, "*.err").OrderByDescending(File.GetLastWriteTime).ToArray();
 
-            if (sLogPreTtErr == string.Empty && txtFicLogPreErr.Length != 0 && txtFicLogPreErr[0].ToString() != string.Empty)
+            if (sLogPreTtErr == string.Empty && txtFicLogPreErr.Length != 0 && txtFicLogPreErr[0] != string.Empty)
             {
                 MessageBox.Show("Vous n'avez pas encore effectué de transfert de fichier.\nMais vous allez accéder au dernier fichier créé.", "Message", MessageBoxButtons.OK, MessageBoxIcon.Information);
-                System.Diagnostics.Process.Start(txtFicLogPreErr[0].ToString());
+                System.Diagnostics.Process.Start(txtFicLogPreErr[0]);
             }
             else
             {
