@@ -7,7 +7,7 @@ namespace preface_ssr.domaine
         public RSF_ACE_BCHMPL_SSR()
             : base()
         {
-            RSF_ACE_autres_SSR.POS_NUM_ENTREE = iPosNumEntree = 37;
+            POS_NUM_ENTREE = iPosNumEntree = 37;
         }
 
         public static RSF_ACE_BCHMPL_SSR Parse(string sRSF_ACE)
